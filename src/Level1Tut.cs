@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class Level1Tut : MonoBehaviour
+{
+
+    private void Start()
+    {
+
+
+    }
+    private void BtnActiveee()
+    {
+    }
+
+
+    private void Update()
+    {
+
+
+    }
+
+
+    public void BtnClick()
+    {
+
+
+    }
+
+
+    public void BtnPanelCloseClick()
+    {
+
+
+    }
+
+}
