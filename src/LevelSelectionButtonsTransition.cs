@@ -104,7 +104,7 @@ public class LevelSelectionButtonsTransition : MonoBehaviour {
         unlockedLevels = PlayerPrefs.GetInt("level");
         length = buttons.Length;
 
-        for (int i = 0; i < unlockedLevels; i++) {
+        for (int i = 0; i < unlockedLevels - 1; i++) {
             btns[i].GetComponent<Image>().sprite = buttonSprite;
 			btns [i].onClick.SetPersistentListenerState(0, UnityEngine.Events.UnityEventCallState.RuntimeOnly);
 			ColorBlock colorButton = btns [i].GetComponent<Button>().colors;

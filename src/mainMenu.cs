@@ -187,15 +187,15 @@ public class mainMenu : MonoBehaviour
         // only the main menu falls through to the exit flow.
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            if (levelSelectionPanelChinese.activeSelf)
+            if (levelSelectionPanel.activeSelf)
             {
                 mainMenuPanel.SetActive(true);
-                levelSelectionPanelChinese.SetActive(false);
+                levelSelectionPanel.SetActive(false);
             }
-            else if (optionsPanelChinese.activeSelf)
+            else if (optionsPanel.activeSelf)
             {
                 mainMenuPanel.SetActive(true);
-                optionsPanelChinese.SetActive(false);
+                optionsPanel.SetActive(false);
             }
             else if (signPanel.activeSelf)
             {

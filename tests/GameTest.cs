@@ -1,0 +1,49 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The tests share the engine's static state, so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts the game as a new process would: a clean engine, its own saved settings, and the
+// scripts' static state as it is at launch.
+public abstract class GameTest : IDisposable
+{
+    protected const string OK = "wait 3; tap OK; wait 3";
+
+    protected GameTest()
+    {
+        Engine.Reset();
+        PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "playerprefs-" + Guid.NewGuid() + ".txt");
+        mainMenu.IsHaveUsed = false;
+        AdsManager.ggType = 0;
+        AdsManager.MenuOpeningCount = AdsManager.SignOpeningCount = AdsManager.ShopOpeningCount = 0;
+        AdsManager.LevelPanelOpeningCount = AdsManager.OptionsOpeningCount = AdsManager.PasuedOpeningCount = 0;
+    }
+
+    public void Dispose() => File.Delete(PlayerPrefs.FilePath);
+
+    // Starts the game, then plays the commands, separated by ';', as the example reads them.
+    protected static void Start(string script = "")
+    {
+        Host.Start();
+        Play(script);
+    }
+
+    protected static void Play(string script) =>
+        Host.Play(script.Split(';').Select(c => c.Trim()).Where(c => c.Length > 0).ToArray());
+
+    // Starts on the menu with every level open and the ad type given, and opens the level.
+    protected static void StartLevel(int level, int adType = 0)
+    {
+        PlayerPrefs.SetInt("level", 13);
+        Start(adType > 0 ? "send AdsManager setGGType " + adType : "");
+        Play("tap Play; tap Level" + level + "; wait 0.1");
+    }
+
+    protected static int Count(string line) => Engine.Printed.Count(l => l == line);
+    protected static bool Printed(string line) => Engine.Printed.Contains(line);
+    protected static GameObject Find(string name) => GameObject.Find(name);
+}
