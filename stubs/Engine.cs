@@ -94,12 +94,7 @@ namespace UnityEngine
             Input.down.UnionWith(pressed);
             pressed.Clear();
 
-            foreach (MonoBehaviour script in Scripts())
-                if (script.live && !script.started)
-                {
-                    script.started = true;
-                    Call(script, "Start");
-                }
+            StartScripts();
             if (Time.timeScale > 0f)
                 foreach (MonoBehaviour script in Scripts())
                     if (script.live && script.started) Call(script, "FixedUpdate");
@@ -112,6 +107,18 @@ namespace UnityEngine
             foreach (Object obj in toDestroy.ToList()) DestroyNow(obj);
             toDestroy.Clear();
             if (sceneToLoad >= 0) LoadScene();
+            StartScripts();
+        }
+
+        // Start runs once, before a script's first Update and before the player sees its object.
+        static void StartScripts()
+        {
+            foreach (MonoBehaviour script in Scripts())
+                if (script.live && !script.started)
+                {
+                    script.started = true;
+                    Call(script, "Start");
+                }
         }
 
         static List<MonoBehaviour> Scripts() =>
