@@ -14,7 +14,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
-        public static float unscaledTime { get; internal set; }
         public static int frameCount { get; internal set; }
     }
 
@@ -52,13 +51,12 @@ namespace UnityEngine
 
     public enum AndroidActivityIndicatorStyle { DontShow = -1, Large = 0, InversedLarge = 1, Small = 2, InversedSmall = 3 }
 
-    // The device's spinning activity indicator: there is no screen to draw it on.
+    // The device's spinning activity indicator: there is no screen to draw it on, so it does nothing.
     public static class Handheld
     {
-        public static bool activityIndicatorShown { get; private set; }
         public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle style) { }
-        public static void StartActivityIndicator() => activityIndicatorShown = true;
-        public static void StopActivityIndicator() => activityIndicatorShown = false;
+        public static void StartActivityIndicator() { }
+        public static void StopActivityIndicator() { }
     }
 
     public static class Debug

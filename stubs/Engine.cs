@@ -55,7 +55,7 @@ namespace UnityEngine
             sceneToLoad = -1;
             SceneManager.sceneLoaded = null;
             Time.timeScale = 1f;
-            Time.time = Time.unscaledTime = Time.deltaTime = Time.unscaledDeltaTime = 0f;
+            Time.time = Time.deltaTime = Time.unscaledDeltaTime = 0f;
             Time.frameCount = 0;
             AudioListener.pause = false;
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
@@ -89,7 +89,6 @@ namespace UnityEngine
             Time.frameCount++;
             Time.unscaledDeltaTime = FrameStep;
             Time.deltaTime = FrameStep * Time.timeScale;
-            Time.unscaledTime += FrameStep;
             Time.time += Time.deltaTime;
             Input.down.UnionWith(pressed);
             pressed.Clear();

@@ -16,8 +16,7 @@ namespace UnityEngine
         FreezeRotationY = 32,
         FreezeRotationZ = 64,
         FreezePosition = 14,
-        FreezeRotation = 112,
-        FreezeAll = 126
+        FreezeRotation = 112
     }
 
     public sealed class Rigidbody : Component
