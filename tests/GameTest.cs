@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -8,7 +9,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test launches the game as a new process would: a clean engine, its own saved settings, and
-// the scripts' static state as it is at launch.
+// the scripts' static state as it is at launch, on a device set to English.
 public abstract class GameTest : IDisposable
 {
     protected const string OK = "wait 3; tap OK; wait 3";
@@ -21,6 +22,7 @@ public abstract class GameTest : IDisposable
     static void Launch(string prefsFile)
     {
         Engine.Reset();
+        CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
         PlayerPrefs.FilePath = prefsFile;
         mainMenu.IsHaveUsed = false;
         AdsManager.ggType = 0;
