@@ -99,7 +99,8 @@ public class LevelSelectionButtonsTransition : MonoBehaviour {
 
 	public void UnlockAllLevels() {
 
-		PlayerPrefs.SetInt("level",PlayerPrefs.GetInt("level")+1);
+		// As in initLevel, "level" 0 and 1 both mean that only level 1 is open.
+		PlayerPrefs.SetInt("level",Mathf.Max(PlayerPrefs.GetInt("level"),1)+1);
 		PlayerPrefs.Save ();
         unlockedLevels = PlayerPrefs.GetInt("level");
         length = buttons.Length;

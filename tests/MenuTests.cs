@@ -122,17 +122,19 @@ public class MenuTests : GameTest
     [Fact]
     public void UnlockByAd_AsksForAdType3AndTheReplyOpensOneMoreLevel()
     {
-        PlayerPrefs.SetInt("level", 2);
         Start("send AdsManager setGGType 3; tap Play; tap Unlock");
         Assert.True(Printed("[android] showad ggtp=3"));
         Assert.True(Printed("[toast] 点击广告解锁一个关卡"));
 
-        Play("send LevelList UnlockAllLevels; tap Level4; wait 0.1");
-        Assert.Equal(3, PlayerPrefs.GetInt("level"));
+        Play("send LevelList UnlockAllLevels; tap Level3; wait 0.1");
+        Assert.Equal(2, PlayerPrefs.GetInt("level"));
         Assert.True(Printed("[toast] 已成功解锁关卡"));
         Assert.Equal(1, Scene);
-        Play("tap Level3; wait 0.1");
-        Assert.Equal(4, Scene);
+        Play("tap Level2; wait 0.1");
+        Assert.Equal(3, Scene);
+
+        Relaunch("tap Play; tap Level2; wait 0.1");
+        Assert.Equal(3, Scene);
     }
 
     [Fact]
@@ -179,7 +181,7 @@ public class MenuTests : GameTest
 
         inapp.ProcessPurchase(new PurchaseEventArgs(Product(INAPP.UnlockAllAllLevelsid)));
         Assert.Equal(1, PlayerPrefs.GetInt("UnlockAllLevels"));
-        Assert.Equal(1, PlayerPrefs.GetInt("level"));
+        Assert.Equal(2, PlayerPrefs.GetInt("level"));
         Assert.Null(Find("BuyAllLevels"));
 
         Assert.Equal(PurchaseProcessingResult.Complete, inapp.ProcessPurchase(new PurchaseEventArgs(Product("coins"))));
