@@ -116,8 +116,11 @@ public static class LevelScene
         switch (level)
         {
             case 1:
+            case 3:
+            case 7:
                 {
-                    var script = levelObject.AddComponent<Level1>();
+                    // The truck levels' scripts have the same fields.
+                    dynamic script = levelObject.AddComponent(level == 1 ? typeof(Level1) : level == 3 ? typeof(Level3) : typeof(Level7));
                     script.tController = truck;
                     script.lvlComplete = complete;
                     script.GameManager = gm;
@@ -129,14 +132,6 @@ public static class LevelScene
                     script.ltController = lifter;
                     script.lvlComplete = complete;
                     script.joystick = Build.Ui("Joystick", canvas);
-                    script.GameManager = gm;
-                    break;
-                }
-            case 3:
-                {
-                    var script = levelObject.AddComponent<Level3>();
-                    script.tController = truck;
-                    script.lvlComplete = complete;
                     script.GameManager = gm;
                     break;
                 }
@@ -201,14 +196,6 @@ public static class LevelScene
                     script.arrow2 = Build.Obj("Arrow2");
                     break;
                 }
-            case 7:
-                {
-                    var script = levelObject.AddComponent<Level7>();
-                    script.tController = truck;
-                    script.lvlComplete = complete;
-                    script.GameManager = gm;
-                    break;
-                }
             case 8:
                 {
                     var script = levelObject.AddComponent<Level8>();
@@ -238,38 +225,20 @@ public static class LevelScene
             case 9:
             case 12:
                 {
-                    // The forklift rides on the truck until the truck reaches the building.
+                    // The forklift rides on the truck until the truck reaches the building. Both
+                    // levels' scripts have the same fields.
                     lifter.transform.SetParent(truck.transform, false);
                     lifter.gameObject.SetActive(false);
-                    GameObject shutter = Build.Obj("ShutterCube", null, false);
-                    Transform tempTruck = Build.Obj("TempTruck", null, false).transform;
-                    Transform tempLifter = Build.Obj("TempLifter").transform;
-                    if (level == 9)
-                    {
-                        var script = levelObject.AddComponent<Level9>();
-                        script.shutterCube = shutter;
-                        script.tController = truck;
-                        script.ltController = lifter;
-                        script.mobileButtons = mobileButtons;
-                        script.tempTruck = tempTruck;
-                        script.tempLifter = tempLifter;
-                        script.lvlComplete = complete;
-                        script.cam = cam;
-                        script.GameManager = gm;
-                    }
-                    else
-                    {
-                        var script = levelObject.AddComponent<Level12>();
-                        script.shutterCube = shutter;
-                        script.tController = truck;
-                        script.ltController = lifter;
-                        script.mobileButtons = mobileButtons;
-                        script.tempTruck = tempTruck;
-                        script.tempLifter = tempLifter;
-                        script.lvlComplete = complete;
-                        script.cam = cam;
-                        script.GameManager = gm;
-                    }
+                    dynamic script = levelObject.AddComponent(level == 9 ? typeof(Level9) : typeof(Level12));
+                    script.shutterCube = Build.Obj("ShutterCube", null, false);
+                    script.tController = truck;
+                    script.ltController = lifter;
+                    script.mobileButtons = mobileButtons;
+                    script.tempTruck = Build.Obj("TempTruck", null, false).transform;
+                    script.tempLifter = Build.Obj("TempLifter").transform;
+                    script.lvlComplete = complete;
+                    script.cam = cam;
+                    script.GameManager = gm;
                     break;
                 }
             case 10:
