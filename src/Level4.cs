@@ -75,6 +75,7 @@ public class Level4 : MonoBehaviour
 
             if (ltController.palletcounter == 1)
             {
+                ltController.stepDone = false;
                 ltController.hideVehicleMoveButtons();
 
                 stepsDone++;

@@ -177,8 +177,8 @@ public class LevelTests : GameTest
         Play(OK + "; enter Fork PalletHandle1; " + OK + "; " + RaiseFork + "; " + OK);
         Assert.True(Find("Trailer").GetComponent<Animator>().enabled);
         Play("move Forklift 0 0 20; enter Forklift DropZone; " + OK);
-        Assert.NotNull(Find("PalletHandle2"));
-        Play("move Forklift 3 0 3; enter Fork PalletHandle2; wait 0.1");
+        Assert.Null(Find("PalletHandle2"));
+        Play("move Forklift 3 0 3; enter Forklift SecondPalletStop; wait 0.1; enter Fork PalletHandle2; " + RaiseFork);
         Assert.NotNull(Find("TempPallet2"));
         Play("move Forklift 0 0 20; enter Forklift DropZone; " + OK);
         Assert.NotNull(Find("TempPallet1"));
