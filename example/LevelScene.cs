@@ -42,7 +42,6 @@ public static class LevelScene
         Button resume = Build.Button("Resume", gm.pausePanel, gm.resumeClick);
         Button pauseRestart = Build.Button("Restart", gm.pausePanel, gm.restartClick);
         Button pauseMenu = Build.Button("Menu", gm.pausePanel, gm.mainMenuClick);
-        GameObject pauseTitle = Build.Ui("PauseTitle", gm.pausePanel);
         gm.freeBen = Build.Button("FreeCoins", gm.pausePanel).gameObject;
 
         gm.timerPanel = Build.Ui("TimerPanel", canvas);
@@ -75,20 +74,13 @@ public static class LevelScene
         language.resumeBtn3 = resume.GetComponent<Image>();
         language.restartBtn3 = pauseRestart.GetComponent<Image>();
         language.menuBtn3 = pauseMenu.GetComponent<Image>();
-        language.pauseTitle = pauseTitle.GetComponent<Image>();
-        language.completeTitle = Build.Ui("CompleteTitle", complete.gameObject).GetComponent<Image>();
-        language.failTitle = Build.Ui("FailTitle", fail.gameObject).GetComponent<Image>();
         language.nextBtn = Build.Sprite("next");
         language.restartBtn = Build.Sprite("restart");
         language.resumeBtn = Build.Sprite("resume");
         language.menuBtn = Build.Sprite("menu");
-        language.pauseTitleSprite = Build.Sprite("paused");
-        language.failTitleSprite = Build.Sprite("failed");
-        language.completeTitleSprite = Build.Sprite("complete");
 
         GameObject mobile = Build.Ui("MobileButtons", canvas);
         var mobileButtons = mobile.AddComponent<RCCMobileButtons>();
-        foreach (string control in new[] { "Gas", "Brake", "Left", "Right" }) Build.Button(control, mobile);
         Build.Obj("AdsCaller", null, true, "Ad").AddComponent<AdsCallerManager>();
 
         truckController truck = Truck(gm, healthMarks, miniMapCircle, canvas);
@@ -150,7 +142,6 @@ public static class LevelScene
                     script.lvlComplete = complete;
                     script.forkPalletTrigger = lifter.fork;
                     script.GameManager = gm;
-                    script.pallethadlescript = handles[0].GetComponent<palletHandler>();
                     script.secndpallet_trig = Build.Body("SecondPalletStop", null, "LifterStop", false).At(3, 0, 5);
                     script.gobtrali = trailer;
                     break;
@@ -163,9 +154,7 @@ public static class LevelScene
                     script.ltController = lifter;
                     script.cam = cam;
                     script.tempLifter = Build.Obj("TempLifter", truck.gameObject);
-                    script.lifterStop = lifterStop;
                     script.lifterStop2 = Build.Body("LifterStop2", null, "LifterStop", false);
-                    script.truckMainStop = truckStop;
                     script.forkCamera = Build.Obj("ForkCamera");
                     script.forkCameraBorder = Build.Ui("ForkCameraBorder", canvas, false);
                     script.roadBlocksSide1 = RoadBlocks(1);
@@ -180,16 +169,7 @@ public static class LevelScene
             case 6:
                 {
                     var script = levelObject.AddComponent<Level6>();
-                    script.tController = truck;
                     script.ltController = lifter;
-                    script.cam = cam;
-                    script.tempLifter = Build.Obj("TempLifter", truck.gameObject);
-                    script.lifterStop = lifterStop;
-                    script.truckMainStop = truckStop;
-                    script.locationIcon1 = Build.Obj("LocationIcon1");
-                    script.locationIcon2 = Build.Obj("LocationIcon2");
-                    script.roadBlocksSide1 = script.roadBlocksSide2 = new GameObject[0];
-                    script.palletHandlers = handles;
                     script.lvlComplete = complete;
                     script.GameManager = gm;
                     script.arrowdirection = Build.Obj("ArrowDirection", null, false);
@@ -235,7 +215,6 @@ public static class LevelScene
                     script.ltController = lifter;
                     script.mobileButtons = mobileButtons;
                     script.tempTruck = Build.Obj("TempTruck", null, false).transform;
-                    script.tempLifter = Build.Obj("TempLifter").transform;
                     script.lvlComplete = complete;
                     script.cam = cam;
                     script.GameManager = gm;
@@ -247,7 +226,6 @@ public static class LevelScene
                     script.shutterCube = Build.Obj("ShutterCube", null, false);
                     script.ltController = lifter;
                     script.lvlComplete = complete;
-                    script.cam = cam;
                     script.GameManager = gm;
                     break;
                 }
@@ -276,7 +254,6 @@ public static class LevelScene
         var panel = Build.Ui(name, canvas).AddComponent<LevelCompleteTransition>();
         panel.levelComplete = levelComplete;
         panel.GameManager = gm;
-        panel.adsnot_available = Build.Ui("AdsNotAvailable", panel.gameObject, false);
         return panel;
     }
 

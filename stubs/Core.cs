@@ -26,7 +26,7 @@ namespace UnityEngine
     }
 
     public enum SystemLanguage { Chinese, ChineseSimplified, ChineseTraditional, English }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
     public enum RuntimePlatform { OSXPlayer, IPhonePlayer, Android }
 
     public static class Application
@@ -49,7 +49,7 @@ namespace UnityEngine
         public static void Quit() => Engine.Print("[application] Quit");
     }
 
-    public enum AndroidActivityIndicatorStyle { DontShow = -1, Large = 0, InversedLarge = 1, Small = 2, InversedSmall = 3 }
+    public enum AndroidActivityIndicatorStyle { InversedLarge = 1, Small = 2 }
 
     // The device's spinning activity indicator: there is no screen to draw it on, so it does nothing.
     public static class Handheld

@@ -50,13 +50,11 @@ namespace UnityEngine
         public Collision(Collider collider) { this.collider = collider; }
         public Collider collider { get; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 
     public struct RaycastHit
     {
         public Vector3 point;
-        public float distance;
     }
 
     public struct WheelHit
@@ -75,7 +73,6 @@ namespace UnityEngine
             float distance = origin.y / -direction.y;
             if (distance > maxDistance) return false;
             hitInfo.point = origin + direction * distance;
-            hitInfo.distance = distance;
             return true;
         }
     }

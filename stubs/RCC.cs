@@ -17,11 +17,10 @@ public class RCCMobileButtons : UnityEngine.MonoBehaviour
 {
     internal static readonly List<RCCMobileButtons> all = new List<RCCMobileButtons>();
     public bool enableSlider = true;
-    public int cameraMode;
 
     void Awake() => all.Add(this);
 
-    public void setDefaultCamera() => cameraMode = 0;
+    public void setDefaultCamera() { }
 }
 
 public class RCCButtons : UnityEngine.MonoBehaviour

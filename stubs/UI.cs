@@ -8,7 +8,7 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
-    public enum UnityEventCallState { Off = 0, EditorAndRuntime = 1, RuntimeOnly = 2 }
+    public enum UnityEventCallState { Off = 0, RuntimeOnly = 2 }
 
     public class UnityEvent
     {
@@ -55,13 +55,13 @@ namespace UnityEngine.UI
 
     public struct ColorBlock
     {
-        public Color normalColor, pressedColor;
+        public Color pressedColor;
     }
 
     public class Selectable : MonoBehaviour
     {
         public bool interactable = true;
-        public ColorBlock colors = new ColorBlock { normalColor = Color.white, pressedColor = Color.grey };
+        public ColorBlock colors = new ColorBlock { pressedColor = Color.grey };
     }
 
     public class Button : Selectable

@@ -1,7 +1,5 @@
-// Stand-in for the bought minimap asset: the minimap's switch between its small and its full view.
+// Stand-in for the bought minimap asset: there is no map to draw, so its view button does nothing.
 public class bl_MiniMap : UnityEngine.MonoBehaviour
 {
-    public bool fullView;
-
-    public void changeViewButtonDown() => fullView = !fullView;
+    public void changeViewButtonDown() { }
 }

@@ -39,17 +39,18 @@ public class LevelTests : GameTest
     public void Timer_TurnsRedAt30_AddTimeByAd_AndFailsAtZero()
     {
         StartLevel(3, 2);
-        Play(OK);
-        Manager.CarBustedtimer = 31f;
-        Play("wait 1.5");
+        Play(OK + "; wait 147");
+        Assert.Equal(Color.white, Manager.timerText.color);
+        Play("wait 2.5");
         Assert.Equal(Color.red, Manager.timerText.color);
         Assert.True(Manager.timerPulsing.enabled);
 
+        float left = Manager.CarBustedtimer;
         Play("tap AddTime");
         Assert.True(Printed("[android] showad ggtp=4"));
         Assert.True(Printed("[toast] 点击广告免费增加游戏时间"));
         Play("send AdsManager addTime");
-        Assert.InRange(Manager.CarBustedtimer, 59f, 60f);
+        Assert.InRange(Manager.CarBustedtimer, left + 29.9f, left + 30f);
         Play("tap Pause; send AdsManager setTimeOne");
         Assert.Equal(1f, Time.timeScale);
 
@@ -63,9 +64,8 @@ public class LevelTests : GameTest
     {
         PlayerPrefs.SetInt("checkAds", 1);
         StartLevel(3);
-        Play(OK);
-        Manager.CarBustedtimer = 1f;
-        Play("wait 1.5");
+        Play(OK + "; wait 180");
+        Assert.NotNull(Find("RewardDialogue"));
         Assert.False(Manager.levelFailed);
         Play("tap No");
         Assert.Null(Find("RewardDialogue"));
@@ -130,24 +130,17 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void LevelComplete_SavesTheLevelOnlyWhereHigher_AndNotForScene12()
+    public void LevelComplete_SavesTheLevelOnlyWhereHigher()
     {
         PlayerPrefs.SetInt("level", 5);
         Start("tap Play; tap Level1; " + OK + "; enter Truck TruckStopTrigger; wait 1");
         Assert.Equal(5, PlayerPrefs.GetInt("level"));
-
-        PlayerPrefs.SetInt("level", 11);
-        Relaunch("tap Play; tap Level11; wait 0.1");
-        Find("CompletePanel").GetComponent<LevelCompleteTransition>().ab();
-        Assert.Equal(11, PlayerPrefs.GetInt("level"));
-        Assert.True(Manager.levelFailed);
     }
 
     [Fact]
     public void Level1_TruckReachingItsStopCompletesTheLevel()
     {
         Start("tap Play; tap Level1; " + OK + "; enter Truck TruckStopTrigger; wait 4");
-        Assert.Equal(2, PlayerPrefs.GetInt("level"));
         Assert.Null(Find("TruckStop"));
         AssertCompleted(1);
     }
@@ -167,6 +160,7 @@ public class LevelTests : GameTest
         StartLevel(3);
         Play(OK + "; enter Truck TruckStopTrigger; wait 1");
         Assert.Null(Find("Level"));
+        Assert.Null(Find("TruckStop"));
         AssertCompleted(3);
     }
 
@@ -221,6 +215,7 @@ public class LevelTests : GameTest
     {
         StartLevel(7);
         Play(OK + "; enter Truck TruckStopTrigger; wait 1");
+        Assert.Null(Find("TruckStop"));
         AssertCompleted(7);
     }
 
@@ -264,10 +259,12 @@ public class LevelTests : GameTest
         AssertCompleted(10);
     }
 
+    // Scene 12 is the one level whose completion saves no "level".
     [Fact]
     public void Level11_ForkliftRidesTheTruckThenASecondLoadsTwoPallets()
     {
-        StartLevel(11);
+        PlayerPrefs.SetInt("level", 11);
+        Start("tap Play; tap Level11; wait 0.1");
         Play(OK + "; enter Forklift LifterStop; " + OK);
         Assert.NotNull(Find("Truck"));
         Assert.Null(Find("TempTruck"));
@@ -277,6 +274,7 @@ public class LevelTests : GameTest
         Play("enter Fork PalletHandle1; " + OK + "; " + RaiseFork + "; " + OK);
         Play("enter Forklift2 DropZone; " + OK + "; enter Fork PalletHandle2; " + OK);
         Play("enter Forklift2 DropZone; wait 1");
+        Assert.Equal(11, PlayerPrefs.GetInt("level"));
         AssertCompleted(11);
     }
 

@@ -296,26 +296,20 @@ public class MenuTests : GameTest
         Assert.True(Printed("[android] moreGame"));
     }
 
+    // Ad type 3 shows one at each opening (objective, pause, menu, options, menu, sign, menu, shop);
+    // the sign and pause panels ask twice.
     [Fact]
     public void Interstitials_ShowWhenPanelsOpen()
     {
         Start("send AdsManager setGGType 3; tap Play");
-        int ads = Count(Interstitial);
-        Play("tap Level1; wait 0.1");
-        Assert.True(Count(Interstitial) > ads);
-        ads = Count(Interstitial);
-        Play("wait 1; tap Pause");
-        Assert.True(Count(Interstitial) > ads);
-        ads = Count(Interstitial);
-        Play("tap Menu; wait 0.1");
-        Assert.True(Count(Interstitial) > ads);
-        foreach (string panel in new[] { "Options", "Sign", "Shop" })
+        var ads = new List<int>();
+        foreach (string opening in new[] { "tap Level1; wait 0.1", "wait 1; tap Pause", "tap Menu; wait 0.1", "tap Options", "back", "tap Sign", "back", "tap Shop" })
         {
-            ads = Count(Interstitial);
-            Play("tap " + panel);
-            Assert.True(Count(Interstitial) > ads, panel);
-            Play("back");
+            int before = Count(Interstitial);
+            Play(opening);
+            ads.Add(Count(Interstitial) - before);
         }
+        Assert.Equal(new[] { 1, 2, 1, 1, 1, 2, 1, 1 }, ads);
     }
 
     [Theory]

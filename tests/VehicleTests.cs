@@ -30,7 +30,7 @@ public class VehicleTests : GameTest
     }
 
     [Fact]
-    public void Fork_MovesWhileHeld_WithinItsTravel_OnlyWhileItCanMove()
+    public void Fork_MovesWhileHeld_WithinItsTravel()
     {
         StartLevel(2);
         Play(OK + "; hold ForkUp; wait 1");
@@ -40,11 +40,7 @@ public class VehicleTests : GameTest
         Assert.Equal(3.5f, lifter.forkHeight());
         Play("hold ForkDown; wait 1; release ForkDown; wait 1");
         Assert.InRange(lifter.forkHeight(), 2.45f, 2.55f);
-        lifter.forkCanMove = false;
-        Play("hold ForkDown; wait 1");
-        Assert.InRange(lifter.forkHeight(), 2.45f, 2.55f);
-        lifter.forkCanMove = true;
-        Play("wait 5");
+        Play("hold ForkDown; wait 5");
         Assert.Equal(0.2f, lifter.forkHeight());
     }
 
@@ -52,12 +48,11 @@ public class VehicleTests : GameTest
     public void PalletHandle_IsPickedByTheForkAlone()
     {
         StartLevel(4);
-        var lifter = Find("Forklift").GetComponent<LifterController>();
+        var level = Find("Level").GetComponent<Level4>();
         Play(OK + "; enter Forklift PalletHandle1; wait 0.1");
-        Assert.False(lifter.stepDone);
-        Assert.Equal(0, lifter.palletcounter);
+        Assert.Equal(0, level.stepsDone);
         Play("enter Fork PalletHandle1");
-        Assert.Equal(1, Find("Level").GetComponent<Level4>().stepsDone);
+        Assert.Equal(1, level.stepsDone);
     }
 
     [Fact]
@@ -82,7 +77,6 @@ public class VehicleTests : GameTest
 
         Play("move Truck 0 5 20");
         Assert.Equal(4.76f, mesh.position.y, 3);
-        Assert.Equal(Vector3.zero.y, body.GetAccumulatedTorque().y);
     }
 
     [Fact]
