@@ -78,6 +78,12 @@ public static class LevelScene
         language.restartBtn = Build.Sprite("restart");
         language.resumeBtn = Build.Sprite("resume");
         language.menuBtn = Build.Sprite("menu");
+        language.pauseTitle = Build.Ui("PauseTitle", gm.pausePanel).GetComponent<Image>();
+        language.failTitle = Build.Ui("FailTitle", fail.gameObject).GetComponent<Image>();
+        language.completeTitle = Build.Ui("CompleteTitle", complete.gameObject).GetComponent<Image>();
+        language.pauseTitleSprite = Build.Sprite("paused");
+        language.failTitleSprite = Build.Sprite("failed");
+        language.completeTitleSprite = Build.Sprite("complete");
 
         GameObject mobile = Build.Ui("MobileButtons", canvas);
         var mobileButtons = mobile.AddComponent<RCCMobileButtons>();

@@ -50,6 +50,6 @@ public class ArrowController : MonoBehaviour
         gameObject.transform.localPosition = pos;
         transform.localEulerAngles += new Vector3(0, 10, 0);
         // Each step starts the next one, so the arrow keeps bobbing while the object is active.
-        yield return StartCoroutine(ArrowTrans());
+        StartCoroutine(ArrowTrans());
     }
 }

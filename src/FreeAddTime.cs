@@ -13,6 +13,7 @@ public class FreeAddTime : MonoBehaviour
         if (AdsManager.ggType == 2 || AdsManager.ggType == 3)
         {
             addTime.SetActive(true);
+            addTime.GetComponent<Button>().onClick.RemoveAllListeners();
             addTime.GetComponent<Button>().onClick.AddListener(addTimeOfGG);
         }
         else

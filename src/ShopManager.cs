@@ -14,7 +14,7 @@ public class ShopManager : MonoBehaviour {
     public Texture[] kacheTextures;
     public Texture[] chacheTextures;
     // Use this for initialization
-    void Start () {
+    void Awake () {
 
         if (!PlayerPrefs.HasKey(skinIsHaveGoodsMoney))
         {

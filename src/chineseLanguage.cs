@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Swaps button art once at scene start, then removes this component so the swap never runs again
-/// on this object.
+/// Swaps button and title art once at scene start, then removes this component so the swap never
+/// runs again on this object.
 /// </summary>
 public class chineseLanguage : MonoBehaviour {
 
@@ -77,6 +77,10 @@ public class chineseLanguage : MonoBehaviour {
 			if (menuBtn3.GetComponentInChildren<UnityEngine.UI.Text>()){
 				menuBtn3.GetComponentInChildren<UnityEngine.UI.Text>().gameObject.SetActive(false);
 			}
+
+			pauseTitle.sprite = pauseTitleSprite;
+			failTitle.sprite = failTitleSprite;
+			completeTitle.sprite = completeTitleSprite;
 		}
 
 		// Destroy takes effect after this frame's updates.

@@ -389,7 +389,7 @@ public class gameManager : MonoBehaviour
             col.a -= 0.01f;
             objectiveText.gameObject.GetComponent<Text>().color = col;
 
-            if (col2.a <= 0)
+            if (col2.a > 0)
             {
                 col2.a -= 0.01f;
                 objectivePanel.GetComponent<Image>().color = col2;

@@ -183,10 +183,12 @@ public class LevelTests : GameTest
     [Fact]
     public void Level5_RoadBlocksCarriedToTheGlowingArea()
     {
-        StartLevel(5);
+        StartLevel(5, 2);
         Play(OK + "; enter Truck TruckStopTrigger; " + OK);
         Assert.NotNull(Find("Forklift"));
         Assert.NotNull(Find("TimerPanel"));
+        Play("tap AddTime");
+        Assert.Equal(1, Count("[android] showad ggtp=4"));
         Assert.Equal(15f, Find("TrailRamp").transform.localEulerAngles.x, 3);
         Assert.False(Find("Truck").GetComponent<RCCCarControllerV2>().enabled);
         Play("enter Fork BlockHandle1a; " + OK);
