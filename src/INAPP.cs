@@ -61,8 +61,7 @@ public class INAPP : MonoBehaviour, IStoreListener
     {
         PlayerPrefs.SetInt("level", 5);
         AdsManager._instance.InterstitialPlay(3);
-        int asdf = PlayerPrefs.GetInt("level");
-        print("level===" + asdf);
+        print("level===" + PlayerPrefs.GetInt("level"));
         UnLockHandler();
     }
     public void UnLockHandler()

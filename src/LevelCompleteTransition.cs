@@ -20,7 +20,7 @@ public class LevelCompleteTransition : MonoBehaviour {
 
     void Awake()
     {
-        AdCallerScriptComboObj = FindObjectOfType(typeof(AdsCallerManager)) as AdsCallerManager;
+        AdCallerScriptComboObj = FindObjectOfType<AdsCallerManager>();
     }
 
     // Use this for initialization
@@ -96,17 +96,13 @@ public class LevelCompleteTransition : MonoBehaviour {
 		
 	}
     void a() {
-        Vector2 offsetMin = new Vector2(num, -30f);
-        trans.offsetMin = offsetMin;
-        offsetMin = new Vector2(num, 30f);
-        trans.offsetMax = offsetMin;
+        trans.offsetMin = new Vector2(num, -30f);
+        trans.offsetMax = new Vector2(num, 30f);
         num -= 12;
         if(num<=-1) {
             CancelInvoke();
-            offsetMin = new Vector2(-30f, -30f);
-            trans.offsetMin = offsetMin;
-            offsetMin = new Vector2(30f, 30f);
-            trans.offsetMax = offsetMin;
+            trans.offsetMin = new Vector2(-30f, -30f);
+            trans.offsetMax = new Vector2(30f, 30f);
             num = 1031;
             isPanelDisplayed = false;
         }

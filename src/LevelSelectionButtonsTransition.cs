@@ -79,10 +79,8 @@ public class LevelSelectionButtonsTransition : MonoBehaviour {
 		} 
 	}
     void a() {
-        Vector2 offsetMin = new Vector2(num, 0f);
-        currButton.offsetMin = offsetMin;
-        offsetMin = new Vector2(num, 0f);
-        currButton.offsetMax = offsetMin;
+        currButton.offsetMin = new Vector2(num, 0f);
+        currButton.offsetMax = new Vector2(num, 0f);
         num -= 30;
         if (num <= -1) {
             CancelInvoke();

@@ -58,7 +58,7 @@ public class gameManager : MonoBehaviour
         PlayerPrefs.SetInt("Next", 0);
         PlayerPrefs.SetInt("RewardWacthed", 0);
 
-        AdCallerScriptComboObj = FindObjectOfType<AdsCallerManager>(); ;
+        AdCallerScriptComboObj = FindObjectOfType<AdsCallerManager>();
         AdObject = GameObject.FindGameObjectWithTag("Ad");
 
         if (PlayerPrefs.GetInt("vibration") == 1)

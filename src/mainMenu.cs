@@ -38,7 +38,7 @@ public class mainMenu : MonoBehaviour
         // manager. DontDestroyOnLoad then keeps that one object across every later LoadScene.
         if (!IsHaveUsed)
         {
-            o = Instantiate(AdsManagerObj) as GameObject;
+            o = Instantiate(AdsManagerObj);
             IsHaveUsed = true;
             o.name = "AdsManager";
             DontDestroyOnLoad(o.transform.gameObject);

@@ -36,7 +36,6 @@ namespace UnityEngine
         public static GameObject Instantiate(GameObject original) => Engine.Clone(original);
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
-        public static Object FindObjectOfType(Type type) => Engine.FindComponents(type).FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => Engine.FindComponents(typeof(T)).Cast<T>().ToArray();
     }
 
