@@ -50,10 +50,10 @@ public class AdsManager : MonoBehaviour
         b.onClick.RemoveAllListeners();
         b.onClick.AddListener(addMoneyByClick);
     }
-    float times ;
+    float addMoneyCooldown ;
     void Update()
     {
-        times -= Time.unscaledDeltaTime;
+        addMoneyCooldown -= Time.unscaledDeltaTime;
         if (Time.frameCount % 15 == 0)
         {
             updateAddMoneyButton(addMoneyGG1);
@@ -73,27 +73,27 @@ public class AdsManager : MonoBehaviour
 
     }
 
-    private void updateAddMoneyButton(GameObject[] addMoneyGG1)
+    private void updateAddMoneyButton(GameObject[] buttons)
     {
-        for (int i = 0; i < addMoneyGG1.Length; i++)
+        for (int i = 0; i < buttons.Length; i++)
         {
-            if (addMoneyGG1[i])
+            if (buttons[i])
             {
-                    addListenerMoney(addMoneyGG1[i].GetComponent<Button>());
+                    addListenerMoney(buttons[i].GetComponent<Button>());
                     if (AdsManager.ggType == 2 || AdsManager.ggType == 3)
                     {
-                        if (times <= 0 && PlayerPrefs.GetInt(addMoneyByGG) < 5)
+                        if (addMoneyCooldown <= 0 && PlayerPrefs.GetInt(addMoneyByGG) < 5)
                         {
-                            addMoneyGG1[i].SetActive(true);
+                            buttons[i].SetActive(true);
                         }
                         else
                         {
-                            addMoneyGG1[i].SetActive(false);
+                            buttons[i].SetActive(false);
                         }
                     }
                     else
                     {
-                        addMoneyGG1[i].SetActive(false);
+                        buttons[i].SetActive(false);
                     }
             }
         }
@@ -138,7 +138,7 @@ public class AdsManager : MonoBehaviour
         PlayerPrefs.SetInt(Money, PlayerPrefs.GetInt(Money) + 500);
         PlayerPrefs.SetInt(addMoneyByGG, PlayerPrefs.GetInt(addMoneyByGG) + 1);
         Toast("成功领取500钞票");
-        times = 60;
+        addMoneyCooldown = 60;
     }
     //广告
     public void getgg()

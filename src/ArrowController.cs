@@ -5,20 +5,20 @@ using UnityEngine;
 public class ArrowController : MonoBehaviour
 {
 
-    private int y_default;
+    private int stepOffset;
     private int minArrowDistance;
 
     public int maxArrowDistance = 5;
     public float ArrowUpDownDuration = 0.1f;
-    private bool dec = true;
+    private bool movingDown = true;
 
     // Use this for initialization
     void Start()
     {
-        y_default = 0;
+        stepOffset = 0;
         // The lower limit mirrors maxArrowDistance, so the bob is symmetric around the start.
         minArrowDistance = maxArrowDistance * -1;
-        dec = true;
+        movingDown = true;
         StartCoroutine(ArrowTrans());
     }
 
@@ -27,24 +27,24 @@ public class ArrowController : MonoBehaviour
         // Each step waits ArrowUpDownDuration, then moves 0.6 units and turns 10 degrees.
         yield return new WaitForSeconds(ArrowUpDownDuration);
         var pos = new Vector3();
-        if (dec)
+        if (movingDown)
         {
-            y_default--;
+            stepOffset--;
             pos = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y - 0.6f, gameObject.transform.localPosition.z);
             // Direction flips only after the counter passes the limit. With max 5, the first
             // descent is 6 steps, and later swings are 12 steps (7.2 units).
-            if (y_default < minArrowDistance)
+            if (stepOffset < minArrowDistance)
             {
-                dec = false;
+                movingDown = false;
             }
         }
         else
         {
-            y_default++;
+            stepOffset++;
             pos = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y + 0.6f, gameObject.transform.localPosition.z);
-            if (y_default > maxArrowDistance)
+            if (stepOffset > maxArrowDistance)
             {
-                dec = true;
+                movingDown = true;
             }
         }
         gameObject.transform.localPosition = pos;

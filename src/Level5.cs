@@ -44,13 +44,13 @@ public class Level5 : MonoBehaviour
 
         mobileButtons.enableSlider = false;
 
-        foreach (GameObject rds1 in palletHandlers)
+        foreach (GameObject handler in palletHandlers)
         {
-            rds1.SetActive(false);
+            handler.SetActive(false);
         }
-        foreach (GameObject ba in blockArrow)
+        foreach (GameObject arrow in blockArrow)
         {
-            ba.SetActive(false);
+            arrow.SetActive(false);
         }
 
 
@@ -85,9 +85,9 @@ public class Level5 : MonoBehaviour
                 ltController.gameObject.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
                 tController.stepDone = false;
                 forkCameraBorder.SetActive(true);
-                foreach (GameObject ba in blockArrow)
+                foreach (GameObject arrow in blockArrow)
                 {
-                    ba.SetActive(true);
+                    arrow.SetActive(true);
                 }
 
                 if (GetComponent<RCCButtons>() != null)
@@ -115,22 +115,22 @@ public class Level5 : MonoBehaviour
 
                 if (ltController.roadBlockSideNo == 1)
                 {
-                    foreach (GameObject drb in roadBlocksSide2)
+                    foreach (GameObject roadBlock in roadBlocksSide2)
                     {
-                        if (drb != null)
+                        if (roadBlock != null)
                         {
-                            Destroy(drb);
+                            Destroy(roadBlock);
                         }
                     }
 
                 }
                 else if (ltController.roadBlockSideNo == 2)
                 {
-                    foreach (GameObject drb in roadBlocksSide1)
+                    foreach (GameObject roadBlock in roadBlocksSide1)
                     {
-                        if (drb != null)
+                        if (roadBlock != null)
                         {
-                            Destroy(drb);
+                            Destroy(roadBlock);
                         }
                     }
 

@@ -7,7 +7,7 @@ public class LevelCompleteTransition : MonoBehaviour {
 	public bool levelComplete;
 	RectTransform trans;
 
-	int num;
+	int panelOffset;
 	GameObject MiniMap;
 	public bool isPanelDisplayed;
 	public gameManager GameManager;
@@ -31,7 +31,7 @@ public class LevelCompleteTransition : MonoBehaviour {
 		
 			isPanelDisplayed = false;
 			trans = GetComponent<RectTransform>();
-			num = 1521;
+			panelOffset = 1521;
 		MiniMap = GameObject.Find("MiniMapCircle");
         if(SceneManager.GetActiveScene().buildIndex > 2)
         {
@@ -90,20 +90,20 @@ public class LevelCompleteTransition : MonoBehaviour {
 				if(MiniMap){
 				MiniMap.SetActive(false);
 				}
-				InvokeRepeating("a",0f,0.0002f);
+				InvokeRepeating("slidePanelIn",0f,0.0002f);
 			}
 		}
 		
 	}
-    void a() {
-        trans.offsetMin = new Vector2(num, -30f);
-        trans.offsetMax = new Vector2(num, 30f);
-        num -= 12;
-        if(num<=-1) {
+    void slidePanelIn() {
+        trans.offsetMin = new Vector2(panelOffset, -30f);
+        trans.offsetMax = new Vector2(panelOffset, 30f);
+        panelOffset -= 12;
+        if(panelOffset<=-1) {
             CancelInvoke();
             trans.offsetMin = new Vector2(-30f, -30f);
             trans.offsetMax = new Vector2(30f, 30f);
-            num = 1031;
+            panelOffset = 1031;
             isPanelDisplayed = false;
         }
     }

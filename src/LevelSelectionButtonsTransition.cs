@@ -75,10 +75,10 @@ public class LevelSelectionButtonsTransition : MonoBehaviour {
 				buttons [currentUnlockedButton].GetComponent<AudioSource> ().Play (); //play sound
 			}
 			currButton = buttons [currentUnlockedButton];
-			InvokeRepeating ("a", 0f, 0.001f);
+			InvokeRepeating ("slideButtonIn", 0f, 0.001f);
 		} 
 	}
-    void a() {
+    void slideButtonIn() {
         currButton.offsetMin = new Vector2(num, 0f);
         currButton.offsetMax = new Vector2(num, 0f);
         num -= 30;

@@ -42,10 +42,10 @@ public class ShopManager : MonoBehaviour {
 
             string haveIsStr = PlayerPrefs.GetString(skinIsHaveGoodsMoney);
 
-            string[] isHeadSkin = haveIsStr.Split(',');
-            isHeadSkin[id] = "true";
+            string[] skinFlags = haveIsStr.Split(',');
+            skinFlags[id] = "true";
 
-            PlayerPrefs.SetString(skinIsHaveGoodsMoney, string.Join(",", isHeadSkin));
+            PlayerPrefs.SetString(skinIsHaveGoodsMoney, string.Join(",", skinFlags));
             PlayerPrefs.Save();
             print("购买成功!");
         }else
@@ -62,10 +62,10 @@ public class ShopManager : MonoBehaviour {
         int GoodId = int.Parse(ID);
         string haveIsStr = PlayerPrefs.GetString(skinIsHaveGoodsMoney);
 
-        string[] isHeadSkin = haveIsStr.Split(',');
-        isHeadSkin[GoodId] = "true";
+        string[] skinFlags = haveIsStr.Split(',');
+        skinFlags[GoodId] = "true";
 
-        PlayerPrefs.SetString(skinIsHaveGoodsMoney, string.Join(",", isHeadSkin));
+        PlayerPrefs.SetString(skinIsHaveGoodsMoney, string.Join(",", skinFlags));
         PlayerPrefs.Save();
         UpdateGoodsItem();
         AdsManager.Toast("已成功获得奖励!");
@@ -117,19 +117,19 @@ public class ShopManager : MonoBehaviour {
         string useIsStr = PlayerPrefs.GetString(skinIsUseGoods);
 
 
-        string[] isHeadSkin = useIsStr.Split(',');
-        for (int i = 0; i < isHeadSkin.Length; i++)
+        string[] skinFlags = useIsStr.Split(',');
+        for (int i = 0; i < skinFlags.Length; i++)
         {
             if (i < 4)
             {
-                if (isHeadSkin[i].Equals("true"))
+                if (skinFlags[i].Equals("true"))
                 {
                     kcMaterial.mainTexture = kacheTextures[i];
                 }
             }
             else
             {
-                if (isHeadSkin[i].Equals("true"))
+                if (skinFlags[i].Equals("true"))
                 {
                     ccMaterial.mainTexture = chacheTextures[i - 4];
                 }
@@ -139,19 +139,19 @@ public class ShopManager : MonoBehaviour {
 
     string useSkinButtonMethod(string str,int id)
     {
-        string[] isHeadSkin = str.Split(',');
-        for (int i = 0; i < isHeadSkin.Length; i++)
+        string[] skinFlags = str.Split(',');
+        for (int i = 0; i < skinFlags.Length; i++)
         {
             if (id == i)
             {
-                isHeadSkin[i] = "true";
+                skinFlags[i] = "true";
             }
             else
             {
-                isHeadSkin[i] = "false";
+                skinFlags[i] = "false";
             }
         }
-        return string.Join(",", isHeadSkin);
+        return string.Join(",", skinFlags);
     }
     void UpdateGoodsItem()
     {
@@ -160,11 +160,11 @@ public class ShopManager : MonoBehaviour {
 
        for (int i=0;i< items.Length;i++){
 
-            Transform ff = items[i].transform.Find("Image");
-            ff.Find("Text").GetComponent<Text>().text = skinMoney[i].ToString();
+            Transform priceTag = items[i].transform.Find("Image");
+            priceTag.Find("Text").GetComponent<Text>().text = skinMoney[i].ToString();
             if (haveIsStr.Split(',')[i].Equals("true"))
             {
-                ff.gameObject.SetActive(false);
+                priceTag.gameObject.SetActive(false);
                 items[i].transform.Find("Button").GetComponent<Button>().enabled = false;
                 items[i].transform.Find("use").GetComponent<Image>().sprite = Resources.Load<Sprite>("shop/3dbs_sc5");
             }

@@ -32,7 +32,7 @@ public class gameManager : MonoBehaviour
     private Button okBtn;
     private Button cam;
 
-    private int msgCount, num;
+    private int msgCount, typeFrame;
     private string msgString;
 
     private RCCCarControllerV2[] vehicles;
@@ -401,7 +401,7 @@ public class gameManager : MonoBehaviour
 
     void typeMessage()
     {
-        if (num == 0)
+        if (typeFrame == 0)
         {
             if (msgCount < msgString.Length)
             {
@@ -413,9 +413,9 @@ public class gameManager : MonoBehaviour
                 CancelInvoke();
             }
         }
-        else if (num == 15)//to controll speed by which message is typed
-            num = -1;
-        num++;
+        else if (typeFrame == 15)//to controll speed by which message is typed
+            typeFrame = -1;
+        typeFrame++;
     }
 
     public void showMiniMap()

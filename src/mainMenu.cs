@@ -23,7 +23,7 @@ public class mainMenu : MonoBehaviour
     public GameObject playhand;
     public GameObject lvlhand;
     public GameObject AdsManagerObj;
-    private GameObject o;
+    private GameObject adsManager;
     public static mainMenu instence;
 
     public GameObject signPanel, shopPanel;
@@ -38,10 +38,10 @@ public class mainMenu : MonoBehaviour
         // manager. DontDestroyOnLoad then keeps that one object across every later LoadScene.
         if (!IsHaveUsed)
         {
-            o = Instantiate(AdsManagerObj);
+            adsManager = Instantiate(AdsManagerObj);
             IsHaveUsed = true;
-            o.name = "AdsManager";
-            DontDestroyOnLoad(o.transform.gameObject);
+            adsManager.name = "AdsManager";
+            DontDestroyOnLoad(adsManager.transform.gameObject);
         }
 
         SL = Application.systemLanguage;
